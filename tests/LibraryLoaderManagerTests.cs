@@ -43,13 +43,13 @@ public class LibraryLoaderManagerTests : ProcessState
     [Fact]
     public void RemoveLibrarySearchPath_RemovesTheFirstOccurrenceAndTheSeparatorAfterIt()
     {
-        Environment.SetEnvironmentVariable("PATH", "/a;/b;/c;/b");
+        Environment.SetEnvironmentVariable("PATH", "/a;/B;/b;/c;/b");
 
         Assert.True(Manager.RemoveLibrarySearchPath("/b"));
-        Assert.Equal("/a;/c;/b", CurrentPath);
+        Assert.Equal("/a;/B;/c;/b", CurrentPath);
         Assert.True(Manager.RemoveLibrarySearchPath("/b"));
-        Assert.Equal("/a;/c;", CurrentPath);
+        Assert.Equal("/a;/B;/c;", CurrentPath);
         Assert.False(Manager.RemoveLibrarySearchPath("/b"));
-        Assert.Equal("/a;/c;", CurrentPath);
+        Assert.Equal("/a;/B;/c;", CurrentPath);
     }
 }

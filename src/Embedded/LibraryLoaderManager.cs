@@ -67,9 +67,9 @@ public class LibraryLoaderManager
         if (!currentPath.Contains(path))
             return false;
 
-        // The match here ignores case, but the Contains check above is case-sensitive. Only the
+        // The match here is ordinal, like the Contains check above. Only the
         // first occurrence is removed.
-        int start = currentPath.IndexOf(path, StringComparison.InvariantCultureIgnoreCase);
+        int start = currentPath.IndexOf(path, StringComparison.Ordinal);
         string temp = currentPath.Remove(start, path.Length);
 
         // This drops the ';' that followed the removed entry, e.g. "a;b;c" minus "b" leaves
