@@ -21,7 +21,7 @@ namespace BepInEx
         protected BaseUnityPlugin()
         {
             var info = (BepInPlugin)Attribute.GetCustomAttribute(GetType(), typeof(BepInPlugin));
-            Logger = new ManualLogSource(info?.Name ?? GetType().Name);
+            Logger = new ManualLogSource(info.Name);
         }
 
         protected ManualLogSource Logger { get; }
