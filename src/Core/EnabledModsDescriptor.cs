@@ -1,6 +1,5 @@
 using System.IO;
 using System.Collections.Generic;
-using RWX64LL.Core;
 using System;
 
 namespace RWX64LL.Core;
