@@ -18,12 +18,6 @@ public class EnabledModsDescriptor
             Path = path;
             Globals.mls.LogDebug($"Added mod: {Path}, isLocalMod={IsLocalMod}");
         }
-
-        protected ModData(ModData original)
-        {
-            this.IsLocalMod = original.IsLocalMod;
-            this.Path = original.Path;
-        }
     }
 
     public List<ModData> Mods = new List<ModData>();
